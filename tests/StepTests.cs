@@ -72,4 +72,91 @@ public class StepTests
         CommonResult result = Cthread.FindJobByName("流程1").ResultsDic["点点构建1"].Single();
         Assert.Equal(447.2136, result.Distance, 4);
     }
+
+    static int ShownColour()
+    {
+        Control shown = UI_CreatePtoPoint.Instance.hWindow_Final1;
+        using (var picture = new Bitmap(shown.Width, shown.Height))
+        {
+            shown.DrawToBitmap(picture, new Rectangle(0, 0, shown.Width, shown.Height));
+            return picture.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb();
+        }
+    }
+
+    [Fact]
+    public void ReadingLinksStopsAtAValueThatIsNotNumeric()
+    {
+        CreatePtoPoint step = Start();
+        Cthread job = Cthread.FindJobByName("流程1");
+        job.Outputs["输入.Y1"] = "abc";
+        job.Outputs["输入.X2"] = "1";
+        step.GetImage();
+        Assert.Equal("获取对象失败", LastMessage().Text);
+        Assert.Equal(Color.Red, LastMessage().ForeColor);
+        Assert.Equal(200.0, step.pointy1);
+        Assert.Equal(300.0, step.pointx2);
+    }
+
+    [Fact]
+    public void PictureShowsOnlyForTheJobOfTheSelectedTab()
+    {
+        CreatePtoPoint step = Start();
+        new Cthread("流程2");
+        TabControl tabs = UI_Job.M_instance.tbc_jobs;
+        tabs.TabPages.Add("流程2");
+        Cthread.FindJobByName("流程1").Outputs["输入.图像"] = new HImage(Picture(Color.Red));
+        tabs.SelectedIndex = 1;
+        step.GetImage();
+        Assert.Equal(Color.Blue.ToArgb(), ShownColour());
+        tabs.SelectedIndex = 0;
+        step.GetImage();
+        Assert.Equal(Color.Red.ToArgb(), ShownColour());
+    }
+
+    [Fact]
+    public void RunWithoutRuntoolPublishesAndKeepsOneResult()
+    {
+        CreatePtoPoint step = Start();
+        Run();
+        Cthread.FindJobByName("流程1").Outputs["输入.X1"] = "500";
+        step.GetImage();
+        step.Runtool = false;
+        Assert.True(step.ExeModule());
+        Assert.Equal(400.0, Output("中心X"));
+        Assert.Equal("200", UI_CreatePtoPoint.Instance.cTextBox1.TextStr);
+        Assert.Equal(400.0, Cthread.FindJobByName("流程1").ResultsDic["点点构建1"].Single().Q_X);
+    }
+
+    [Fact]
+    public void DisabledOrWindowlessRunPublishesNothing()
+    {
+        CreatePtoPoint step = Start();
+        step.ModuleParam.IsUse = false;
+        Assert.True(step.ExeModule());
+        Assert.False(Cthread.FindJobByName("流程1").ResultsDic.ContainsKey("点点构建1"));
+        step.ModuleParam.IsUse = true;
+        UI_CreatePtoPoint.Instance = null;
+        Assert.False(step.ExeModule());
+        Assert.Equal("未实例，需要重新配置参数", LastMessage().Text);
+        Assert.Null(Output("中心X"));
+    }
+
+    [Fact]
+    public void SavedStepRunsAgainAfterLoading()
+    {
+        CreatePtoPoint step = Start();
+        Run();
+        var formatter = new BinaryFormatter();
+        var saved = new MemoryStream();
+        formatter.Serialize(saved, step);
+        Program.Start(new[] { blue, "100", "200", "300", "600" });
+        saved.Position = 0;
+        var loaded = (CreatePtoPoint)formatter.Deserialize(saved);
+        Assert.Equal("输入.Y2", loaded.Linkstring4);
+        Assert.Equal(600.0, loaded.pointy2);
+        UI_CreatePtoPoint.Instance.tool = loaded;
+        Run();
+        Assert.Equal(447.2136, (double)Output("距离"), 4);
+        Assert.Equal(200.0, Output("中心X"));
+    }
 }
