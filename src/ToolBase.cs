@@ -20,9 +20,9 @@ namespace ZenviNo
         /// <summary>Publishes value into the step's job under "ModuleName.name".</summary>
         public void AddOutPutParam(string name, string type, object value)
         {
-            Cthread job = GetJoeName();
-            job.OutputTypes[ModuleParam.ModuleName + "." + name] = type;
-            job.Outputs[ModuleParam.ModuleName + "." + name] = value;
+            string link = ModuleParam.ModuleName + "." + name;
+            GetJoeName().OutputTypes[link] = type;
+            GetJoeName().Outputs[link] = value;
         }
 
         public virtual bool ExeModule()
