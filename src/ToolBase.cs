@@ -20,9 +20,10 @@ namespace ZenviNo
         /// <summary>Publishes value into the step's job under "ModuleName.name".</summary>
         public void AddOutPutParam(string name, string type, object value)
         {
+            Cthread job = GetJoeName();
             string link = ModuleParam.ModuleName + "." + name;
-            GetJoeName().OutputTypes[link] = type;
-            GetJoeName().Outputs[link] = value;
+            job.OutputTypes[link] = type;
+            job.Outputs[link] = value;
         }
 
         public virtual bool ExeModule()
