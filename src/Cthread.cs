@@ -40,7 +40,8 @@ namespace ZenviNo
 
         public object GeOutPutParamByName(string link, DataType type)
         {
-            return Links(type).Contains(link) ? Outputs[link] : null;
+            string published;
+            return OutputTypes.TryGetValue(link, out published) && published == type.ToString() ? Outputs[link] : null;
         }
     }
 }
