@@ -266,7 +266,7 @@ namespace ZenviNo
                     XCross1.GenCrossContourXld(pointx1, pointy1, imagewith / 20, 0);
                     XCross2.GenCrossContourXld(pointx2, pointy2, imagewith / 20, 0);
                     ((HTuple)(centerpointa)).TupleDeg();
-                    XCross3.GenCrossContourXld(centerpointx, centerpointy, imagewith /25, (double)centerpointa.TupleDeg());
+                    XCross3.GenCrossContourXld(centerpointx, centerpointy, imagewith /25, (double)centerpointa);
                     XCross4.GenContourPolygonXld(new HTuple(pointx1).TupleConcat(pointx2), new HTuple(pointy1).TupleConcat(pointy2));
                     #region HALCON绘制
                     // Checked after the shapes are built, so a missing window skips all outputs

@@ -69,6 +69,10 @@ public class StepTests
         var firstPoint = (System.Collections.Generic.List<HXLD>)Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1.创建首点", DataType.Object);
         PointF[] bar = firstPoint[0].Contours[0];
         Assert.Equal(122, bar[1].X - bar[0].X, 3);
+        // The midpoint cross is turned along the joining line: its first bar runs from point 1 to point 2.
+        var midpoint = (System.Collections.Generic.List<HXLD>)Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1.创建中点", DataType.Object);
+        bar = midpoint[0].Contours[0];
+        Assert.Equal(2.0, (bar[1].X - bar[0].X) / (bar[1].Y - bar[0].Y), 3);
         CommonResult result = Cthread.FindJobByName("流程1").ResultsDic["点点构建1"].Single();
         Assert.Equal(447.2136, result.Distance, 4);
     }
