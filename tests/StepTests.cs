@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -46,9 +47,9 @@ public class StepTests
         UI_CreatePtoPoint.Instance.Controls.OfType<Button>().Single().PerformClick();
     }
 
-    static object Output(string name)
+    static object Output(string name, DataType type = DataType.Double)
     {
-        return Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1." + name, DataType.Double);
+        return Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1." + name, type);
     }
 
     static ListViewItem LastMessage()
@@ -66,11 +67,11 @@ public class StepTests
         Assert.Equal(447.2136, (double)Output("距离"), 4);
         Assert.Equal(-0.4636, (double)(HTuple)Output("角度"), 4);
         Assert.Equal("447.2136", UI_CreatePtoPoint.Instance.cTextBox4.TextStr);
-        var firstPoint = (System.Collections.Generic.List<HXLD>)Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1.创建首点", DataType.Object);
+        var firstPoint = (List<HXLD>)Output("创建首点", DataType.Object);
         PointF[] bar = firstPoint[0].Contours[0];
         Assert.Equal(122, bar[1].X - bar[0].X, 3);
         // The midpoint cross is turned along the joining line: its first bar runs from point 1 to point 2.
-        var midpoint = (System.Collections.Generic.List<HXLD>)Cthread.FindJobByName("流程1").GeOutPutParamByName("点点构建1.创建中点", DataType.Object);
+        var midpoint = (List<HXLD>)Output("创建中点", DataType.Object);
         bar = midpoint[0].Contours[0];
         Assert.Equal(2.0, (bar[1].X - bar[0].X) / (bar[1].Y - bar[0].Y), 3);
         CommonResult result = Cthread.FindJobByName("流程1").ResultsDic["点点构建1"].Single();
