@@ -31,7 +31,7 @@ namespace ZenviNo
         internal int imageheigh = 0;
 
         /// <summary>
-        /// Not serialized; GetImage restores it through GetJoeName when it is null.
+        /// Not serialized; GetImage restores it through GetJob when it is null.
         /// </summary>
         [NonSerialized]
         Cthread unitCell = null;
@@ -143,7 +143,7 @@ namespace ZenviNo
             {
                 if (unitCell == null)
                 {
-                    unitCell = this.GetJoeName();
+                    unitCell = this.GetJob();
                 }
 
                 if (Linkstring != null)

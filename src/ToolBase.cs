@@ -12,7 +12,7 @@ namespace ZenviNo
         // The job of the tab selected when the step was made, kept by name so it survives a save and load.
         string jobName = UI_Job.M_instance.tbc_jobs.SelectedTab.Text;
 
-        public Cthread GetJoeName()
+        public Cthread GetJob()
         {
             return Cthread.FindJobByName(jobName);
         }
@@ -20,7 +20,7 @@ namespace ZenviNo
         /// <summary>Publishes value into the step's job under "ModuleName.name".</summary>
         public void AddOutPutParam(string name, string type, object value)
         {
-            Cthread job = GetJoeName();
+            Cthread job = GetJob();
             string link = ModuleParam.ModuleName + "." + name;
             job.OutputTypes[link] = type;
             job.Outputs[link] = value;
