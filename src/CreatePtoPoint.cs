@@ -84,11 +84,11 @@ namespace ZenviNo
 
         //中
         [NonSerialized]
-        HXLDCont XCross3 = new HXLDCont();
+        HXLDCont XCenterCross = new HXLDCont();
 
         //线段
         [NonSerialized]
-        HXLDCont XCross4 = new HXLDCont();
+        HXLDCont XLine = new HXLDCont();
         #endregion
 
 
@@ -245,10 +245,10 @@ namespace ZenviNo
                         XCross1 = new HXLDCont();
                     if (XCross2 == null)
                         XCross2 = new HXLDCont();
-                    if (XCross3 == null)
-                        XCross3 = new HXLDCont();
-                    if (XCross4 == null)
-                        XCross4 = new HXLDCont();
+                    if (XCenterCross == null)
+                        XCenterCross = new HXLDCont();
+                    if (XLine == null)
+                        XLine = new HXLDCont();
                     #endregion
                     centerpointd = HMisc.DistancePp(pointx1, pointy1, pointx2, pointy2);
                   // AngleLx returns radians in the range -pi to pi, measured from the first point
@@ -266,8 +266,8 @@ namespace ZenviNo
                     XCross1.GenCrossContourXld(pointx1, pointy1, imagewith / 20, 0);
                     XCross2.GenCrossContourXld(pointx2, pointy2, imagewith / 20, 0);
                     ((HTuple)(centerpointa)).TupleDeg();
-                    XCross3.GenCrossContourXld(centerpointx, centerpointy, imagewith /25, (double)centerpointa);
-                    XCross4.GenContourPolygonXld(new HTuple(pointx1).TupleConcat(pointx2), new HTuple(pointy1).TupleConcat(pointy2));
+                    XCenterCross.GenCrossContourXld(centerpointx, centerpointy, imagewith /25, (double)centerpointa);
+                    XLine.GenContourPolygonXld(new HTuple(pointx1).TupleConcat(pointx2), new HTuple(pointy1).TupleConcat(pointy2));
                     #region HALCON绘制
                     // Checked after the shapes are built, so a missing window skips all outputs
                     // for this run.
@@ -282,8 +282,8 @@ namespace ZenviNo
                     {
                         UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XCross1, "green");
                         UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XCross2, "green");
-                        UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XCross3, "yellow");
-                        UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XCross4, "green");
+                        UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XCenterCross, "yellow");
+                        UI_CreatePtoPoint.Instance.hWindow_Final1.DispObj(XLine, "green");
                         UI_CreatePtoPoint.Instance.cTextBox1.TextStr = centerpointx.ToString();
                         UI_CreatePtoPoint.Instance.cTextBox2.TextStr = centerpointy.ToString();
                         UI_CreatePtoPoint.Instance.cTextBox3.TextStr = centerpointa.TupleDeg().ToString();
@@ -306,12 +306,12 @@ namespace ZenviNo
                     this.AddOutPutParam("创建末点", DataType.Object.ToString(), regions1);
 
                     List<HXLD> regions2 = new List<HXLD>();
-                    HXLD region2 = new HXLD(XCross3);
+                    HXLD region2 = new HXLD(XCenterCross);
                     regions2.Add(region2);
                    
                     this.AddOutPutParam("创建中点", DataType.Object.ToString(), regions2);
                     List<HXLD> regions3 = new List<HXLD>();
-                    HXLD region3 = new HXLD(XCross4);
+                    HXLD region3 = new HXLD(XLine);
                     regions3.Add(region3);
                    
                     this.AddOutPutParam("两点直线", DataType.Object.ToString(), regions3);
