@@ -127,7 +127,7 @@ namespace ZenviNo
                 if (L_regions != null)
                 {
                     if (L_regions.Count > 0)
-                        _modelRegion = (HObject)L_regions[0].getRegion();
+                        _modelRegion = L_regions[0].getRegion();
                 }
                 return _modelRegion;
             }
@@ -265,7 +265,7 @@ namespace ZenviNo
                     // wide image gives 122, and no image read yet gives 0.
                     XCross1.GenCrossContourXld(pointx1, pointy1, imagewith / 20, 0);
                     XCross2.GenCrossContourXld(pointx2, pointy2, imagewith / 20, 0);
-                    ((HTuple)(centerpointa)).TupleDeg();
+                    centerpointa.TupleDeg();
                     XCenterCross.GenCrossContourXld(centerpointx, centerpointy, imagewith /25, (double)centerpointa);
                     XLine.GenContourPolygonXld(new HTuple(pointx1).TupleConcat(pointx2), new HTuple(pointy1).TupleConcat(pointy2));
                     #region HALCON绘制
