@@ -294,25 +294,21 @@ namespace ZenviNo
                     #endregion
 
                     List<HXLD> regions = new List<HXLD>();
-                    HXLD region = new HXLD(XCross1);
-                    regions.Add(region);
+                    regions.Add(new HXLD(XCross1));
                    
                     this.AddOutPutParam("创建首点", DataType.Object.ToString(), regions);
 
                     List<HXLD> regions1 = new List<HXLD>();
-                    HXLD region1 = new HXLD(XCross2);
-                    regions1.Add(region1);
+                    regions1.Add(new HXLD(XCross2));
                  
                     this.AddOutPutParam("创建末点", DataType.Object.ToString(), regions1);
 
                     List<HXLD> regions2 = new List<HXLD>();
-                    HXLD region2 = new HXLD(XCenterCross);
-                    regions2.Add(region2);
+                    regions2.Add(new HXLD(XCenterCross));
                    
                     this.AddOutPutParam("创建中点", DataType.Object.ToString(), regions2);
                     List<HXLD> regions3 = new List<HXLD>();
-                    HXLD region3 = new HXLD(XLine);
-                    regions3.Add(region3);
+                    regions3.Add(new HXLD(XLine));
                    
                     this.AddOutPutParam("两点直线", DataType.Object.ToString(), regions3);
 
